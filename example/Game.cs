@@ -1,14 +1,14 @@
-// The host: plays the Unity player's part for the game in src/. It builds the two scenes (levels 0 and 1),
-// runs the frames and turns typed words, one a line, into button presses and steering.
+// The host: builds the two scenes, runs the frames and turns typed words into button presses and steering.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
+using static UnityEngine.Object;
 
 public static class Game {
-	// Each word: the button that must be shown to press it (null: always there) and what its OnClick calls.
+	// A word's button (null: none) must be shown to press it.
 	public static Dictionary<string, (GameObject button, Action press)> words;
 	public static Func<string> status;
 
@@ -28,7 +28,7 @@ public static class Game {
 
 	public static bool Press(string line) {
 		var word = line.Split(' ');
-		if (word[0] == "wait" && word.Length == 2 && float.TryParse(word[1], out var seconds)) Run(seconds);
+		if (word[0] == "wait" && float.TryParse(word.Last(), out var seconds)) Run(seconds);
 		else if (Words().Contains(word[0])) {
 			words[word[0]].press();
 			Run(0.1f);
@@ -49,45 +49,37 @@ public static class Game {
 		return g;
 	}
 
-	static void Box(GameObject g, float x, float z, bool trigger = false) {
+	static GameObject Box(GameObject g, float x, float z, bool trigger = false) {
 		var c = g.AddComponent<Collider>();
 		c.size = new(x, 2, z);
 		c.isTrigger = trigger;
+		return g;
 	}
 
-	// Level 0: six cars in a row, a position in front of each for the camera, and the menu's buttons.
 	static void Garage() {
-		var camera = Obj("Camera", null, 10, -6).AddComponent<ChangeCameraPosition>();
+		var menu = Obj("Camera", null, 10, -6).AddComponent<ChangeCameraPosition>();
 		var positions = Obj("Positions");
-		camera.cars = new RotateCar[7];
+		menu.cars = new RotateCar[7];
 		for (int i = 1; i <= 6; i++) {
 			Obj("Position" + i, positions, i * 10, -6);
-			camera.cars[i] = Obj("Car" + i, null, i * 10).AddComponent<RotateCar>();
+			menu.cars[i] = Obj("Car" + i, null, i * 10).AddComponent<RotateCar>();
 		}
-		camera.cars[1].isRotating = true;
-		camera.coins = Obj("Coins").AddComponent<Text>();
-		camera.priceText = Obj("Price").AddComponent<Text>();
+		menu.cars[1].isRotating = true;
+		menu.coins = Obj("Coins").AddComponent<Text>();
+		menu.priceText = Obj("Price").AddComponent<Text>();
 		GameObject buy = Obj("Buy"), play = Obj("Play"), label = Obj("TapToPlay", play);
 		var fade = label.AddComponent<CanvasGroup>();
 		label.AddComponent<FadeInFadeOut>();
-		camera.lockedCar = new[] { buy, camera.priceText.gameObject };
-		camera.unlockedCar = new[] { play };
+		menu.lockedCar = new[] { buy, menu.priceText.gameObject };
+		menu.unlockedCar = new[] { play };
 		words = new() {
-			["next"] = (null, () => camera.ChangeTarget(true)),
-			["previous"] = (null, () => camera.ChangeTarget(false)),
-			["buy"] = (buy, camera.BuyCar),
-			["ad"] = (null, camera.RAds),
-			["play"] = (play, camera.Play),
-			["exit"] = (null, camera.Exit),
+			["next"] = (null, () => menu.ChangeTarget(true)), ["previous"] = (null, () => menu.ChangeTarget(false)),
+			["buy"] = (buy, menu.BuyCar), ["ad"] = (null, menu.RAds), ["play"] = (play, menu.Play), ["exit"] = (null, menu.Exit),
 		};
-		status = () => {
-			var car = camera.cars.First(c => c?.isRotating == true).transform;
-			return $"garage: {car.gameObject.name} turned to {car.rotation.eulerAngles.y:0}, {(buy.activeSelf ? "locked, price " + camera.priceText.text : "unlocked")}, "
-				+ $"coins {camera.coins.text}, camera at {camera.transform.position}, tap to play alpha {fade.alpha:0.00}";
-		};
+		status = () => $"garage: car {Array.FindIndex(menu.cars, c => c?.isRotating == true)}, {(buy.activeSelf ? "price " + menu.priceText.text : "unlocked")}, "
+			+ $"coins {menu.coins.text}, camera {menu.transform.position}, alpha {fade.alpha:0.0}";
 	}
 
-	// Level 1: the game controller with its six car prefabs and the road segment prefab (laid once at z = 0), the pause menu.
 	static void Road() {
 		var gc = Obj("GameController", tag: "GameController").AddComponent<GameController>();
 		gc.coinsText = Obj("Coins").AddComponent<Text>();
@@ -100,12 +92,11 @@ public static class Game {
 		droppedCoin.AddComponent<DroppedCoin>();
 		gc.cars = new GameObject[6];
 		for (int i = 0; i < 6; i++) {
-			var car = gc.cars[i] = Engine.Prefab(Obj("Car" + (i + 1), tag: "Player"));
+			var car = gc.cars[i] = Engine.Prefab(Box(Obj("Car" + (i + 1), tag: "Player"), 2, 4));
 			car.AddComponent<Rigidbody>().useGravity = false;
-			Box(car, 2, 4);
 			var mp = car.AddComponent<MovePlayer>();
 			mp.engine = car.AddComponent<AudioSource>();
-			mp.engine.Play(); // Play On Awake, looping
+			mp.engine.Play(); // on awake
 			mp.gear = car.AddComponent<AudioSource>();
 			mp.obstacle1 = car.AddComponent<AudioSource>();
 			mp.obstacle2 = car.AddComponent<AudioSource>();
@@ -114,20 +105,10 @@ public static class Game {
 		}
 		var level = gc.level = Engine.Prefab(Obj("Road"));
 		foreach (int x in new[] { -8, 8 }) Box(Obj("Wall", level, x, 229.5f, "Wall"), 1, 459);
-		for (int z = 40; z < 140; z += 10) {
-			var coin = Obj("Coin", level, 0, z);
-			Box(coin, 1, 1, true);
-			coin.AddComponent<Coin>();
-		}
-		foreach (int z in new[] { 200, 300 }) {
-			var obstacle = Obj("Obstacle", level, 0, z, "Obstacle");
-			obstacle.AddComponent<Rigidbody>().useGravity = false;
-			Box(obstacle, 2, 2);
-		}
-		var next = Obj("NextSegment", level, 0, 450);
-		Box(next, 16, 1, true);
-		next.AddComponent<LevelInstantiator>();
-		UnityEngine.Object.Instantiate(level, Vector3.zero, Quaternion.identity);
+		for (int z = 40; z < 140; z += 10) Box(Obj("Coin", level, 0, z), 1, 1, true).AddComponent<Coin>();
+		foreach (int z in new[] { 200, 300 }) Box(Obj("Obstacle", level, 0, z, "Obstacle"), 2, 2).AddComponent<Rigidbody>().useGravity = false;
+		Box(Obj("Next", level, 0, 450), 16, 1, true).AddComponent<LevelInstantiator>();
+		Instantiate(level, Vector3.zero, Quaternion.identity);
 		var ui = Obj("UI").AddComponent<UIInGame>();
 		ui.button = Obj("PauseButton");
 		ui.pausePanel = Obj("PausePanel");
@@ -136,10 +117,10 @@ public static class Game {
 		foreach (var (word, axis) in new[] { ("left", -1), ("right", 1), ("straight", 0) })
 			words[word] = (null, () => CrossPlatformInputManager.SetAxis("Horizontal", axis));
 		status = () => {
-			var car = GameObject.FindGameObjectWithTag("Player").GetComponent<MovePlayer>();
-			var segments = UnityEngine.Object.FindObjectsOfType<LevelInstantiator>().Select(l => l.transform.parent.position.z);
-			return $"road: coins {gc.coinsText.text}, car at {car.transform.position}, speed {car.speed:0.00}, pitch {car.engine.pitch:0.00}, "
-				+ $"segments at z {string.Join(", ", segments)}, {(gc.fail.activeSelf ? "crashed" : Time.timeScale == 0 ? "paused" : "driving")}";
+			var car = FindObjectsOfType<MovePlayer>()[0];
+			var segments = FindObjectsOfType<LevelInstantiator>().Select(l => l.transform.parent.position.z);
+			return $"road: coins {gc.coinsText.text}, car {car.transform.position}, speed {car.speed:0.00}, pitch {car.engine.pitch:0.00}, "
+				+ $"segments {string.Join(" ", segments)}, {(gc.fail.activeSelf ? "crashed" : Time.timeScale == 0 ? "paused" : "driving")}";
 		};
 	}
 }

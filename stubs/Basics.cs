@@ -1,5 +1,5 @@
-// Stand-ins for Unity's values, time, settings and sound (UnityEngine: nothing is drawn or played), its UI text
-// (UnityEngine.UI), Unity Ads (UnityEngine.Advertisements: an ad service, not rebuilt) and the Standard Assets' input.
+// Stand-ins for Unity's values, time, settings and sound (nothing is played), UI text, Unity Ads (an ad service,
+// not rebuilt) and the Standard Assets' CrossPlatformInput.
 using System;
 using System.Collections.Generic;
 
@@ -7,20 +7,17 @@ namespace UnityEngine {
 
 public struct Vector3 {
 	public float x, y, z;
-
 	public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
-
 	public static Vector3 zero => new(0, 0, 0);
 	public static Vector3 up => new(0, 1, 0);
 	public static Vector3 right => new(1, 0, 0);
 	public static Vector3 forward => new(0, 0, 1);
-
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator -(Vector3 a, Vector3 b) => a + b * -1;
 	public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
 	public static Vector3 operator /(Vector3 a, float d) => a * (1 / d);
 
-	// A critically damped spring: glides to the target in about smoothTime without overshooting.
+	// A critically damped spring.
 	public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime) {
 		float w = 2 / smoothTime;
 		currentVelocity += ((target - current) * (w * w) - currentVelocity * (2 * w)) * Time.deltaTime;
@@ -30,15 +27,12 @@ public struct Vector3 {
 	public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
 }
 
-// Holds Euler angles in degrees, each in [0, 360).
+// Holds Euler angles in [0, 360).
 public struct Quaternion {
 	public Vector3 eulerAngles;
-
 	public static Quaternion identity => default;
-
 	public static Quaternion Euler(Vector3 euler) => new() { eulerAngles = new(Wrap(euler.x), Wrap(euler.y), Wrap(euler.z)) };
 
-	// Turns each angle the short way round.
 	public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
 		Vector3 p = a.eulerAngles, q = b.eulerAngles;
 		return Euler(p + new Vector3(Turn(p.x, q.x), Turn(p.y, q.y), Turn(p.z, q.z)) * Math.Clamp(t, 0, 1));
@@ -55,7 +49,6 @@ public static class Time {
 
 public record WaitForSeconds(float seconds);
 
-// Kept in memory for the run.
 public static class PlayerPrefs {
 	static readonly Dictionary<string, int> ints = new();
 	public static int GetInt(string key) => ints.GetValueOrDefault(key);
@@ -84,7 +77,7 @@ public class AudioSource : Component {
 	bool paused;
 
 	public void Play() => (isPlaying, paused) = (true, false);
-	public void Stop() => (isPlaying, paused) = (false, false);
+	public void Stop() => isPlaying = paused = false;
 	public void Pause() => (isPlaying, paused) = (false, isPlaying);
 	public void UnPause() => (isPlaying, paused) = (isPlaying || paused, false);
 }
@@ -107,10 +100,9 @@ public class ShowOptions {
 	public Action<ShowResult> resultCallback;
 }
 
-// Every zone is ready; an ad shows nothing and is watched to the end unless a test sets another result.
+// An ad shows nothing and is watched to the end, unless a test sets another result.
 public static class Advertisement {
 	public static ShowResult result = ShowResult.Finished;
-
 	public static bool IsReady(string zone) => true;
 
 	public static void Show(string zone, ShowOptions options = null) {
@@ -121,7 +113,6 @@ public static class Advertisement {
 }
 
 namespace UnityStandardAssets.CrossPlatformInput {
-// Each axis holds what the host last set, 0 before.
 public static class CrossPlatformInputManager {
 	static readonly Dictionary<string, float> axes = new();
 	public static float GetAxis(string name) => axes.GetValueOrDefault(name);

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's objects, scripts, player loop and physics (UnityEngine): only what the game's
-// scripts call, plus Engine, through which the host (example/) gives the levels, loads them and runs the frames.
+// Stand-in for the Unity engine (UnityEngine): objects, scripts, player loop and physics, only what the scripts
+// call; Engine is the host's handle on it.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,9 +10,8 @@ namespace UnityEngine {
 public class Object {
 	public static GameObject Instantiate(GameObject original) => Instantiate(original, original.transform.position, original.transform.rotation);
 
-	// Copies the object with its children and components; fields that point into the original point into the copy.
 	public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
-		var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+		var map = new Dictionary<object, object>();
 		var copy = original.Copy(map);
 		foreach (var c in map.Values.OfType<Component>())
 			foreach (var f in c.GetType().GetFields(Engine.members))
@@ -24,7 +23,6 @@ public class Object {
 	}
 
 	public static T[] FindObjectsOfType<T>() => Engine.Live().SelectMany(g => g.components).OfType<T>().ToArray();
-
 	public static void Destroy(GameObject obj, float t = 0) => Engine.destroys.Add((obj, Time.time + t));
 }
 
@@ -34,7 +32,7 @@ public class GameObject : Object {
 	internal readonly List<Component> components = new();
 	public bool activeSelf { get; private set; } = true;
 
-	// A new object is in the loaded scene; Engine.Prefab takes it out.
+	// In the loaded scene unless Engine.Prefab takes it out.
 	public GameObject(string name) {
 		this.name = name;
 		transform = new Transform { gameObject = this };
@@ -42,7 +40,6 @@ public class GameObject : Object {
 	}
 
 	internal bool Live => activeSelf && (transform.parent?.gameObject.Live ?? Engine.roots.Contains(transform));
-
 	public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
 	public T AddComponent<T>() where T : Component, new() {
@@ -52,30 +49,23 @@ public class GameObject : Object {
 	}
 
 	public void SetActive(bool value) {
-		if (activeSelf == value) return;
-		activeSelf = value;
-		if (Live) Engine.Enable(this);
+		if (activeSelf != value && (activeSelf = value) && Live) Engine.Enable(this);
 	}
 
 	public static GameObject Find(string name) => Engine.Live().FirstOrDefault(g => g.name == name);
-
 	public static GameObject FindGameObjectWithTag(string tag) => Engine.Live().FirstOrDefault(g => g.tag == tag);
 
 	internal void Send(string message, object arg = null) {
-		foreach (var b in components.OfType<MonoBehaviour>().ToList()) b.Call(message, arg);
+		foreach (var b in components.OfType<MonoBehaviour>()) b.Call(message, arg);
 	}
 
 	internal GameObject Copy(Dictionary<object, object> map) {
 		var g = new GameObject(name) { tag = tag, activeSelf = activeSelf };
 		map[this] = g;
-		map[transform] = g.transform;
 		g.transform.localPosition = transform.localPosition;
 		g.transform.rotation = transform.rotation;
 		foreach (var c in components) {
-			var k = (Component)c.MemberwiseCopy();
-			if (k is MonoBehaviour b) b.started = false;
-			map[c] = k;
-			g.components.Add(k);
+			g.components.Add((Component)(map[c] = c.MemberwiseCopy()));
 		}
 		foreach (var t in transform.children) t.gameObject.Copy(map).transform.parent = g.transform;
 		return g;
@@ -90,7 +80,7 @@ public class Component : Object {
 	internal object MemberwiseCopy() => MemberwiseClone();
 }
 
-// Rotations hold Euler angles; up and right stay the world's, as nothing here tilts.
+// Nothing tilts here: up and right are the world's.
 public class Transform : Component {
 	internal readonly List<Transform> children = new();
 	Transform owner;
@@ -114,9 +104,8 @@ public class Transform : Component {
 	public Vector3 up => Vector3.up;
 	public Vector3 right => Vector3.right;
 
-	// The scripts turn objects in place: point is always the object's own position.
+	// The scripts turn objects in place.
 	public void RotateAround(Vector3 point, Vector3 axis, float angle) => rotation = Quaternion.Euler(rotation.eulerAngles + axis * angle);
-
 	public T[] GetComponentsInChildren<T>() => Engine.Tree(gameObject).SelectMany(g => g.components.Prepend(g.transform)).OfType<T>().ToArray();
 }
 
@@ -129,13 +118,9 @@ public class MonoBehaviour : Component {
 	}
 
 	public void StartCoroutine(IEnumerator routine) => Engine.Run(new(this, null, routine));
-
 	public void StartCoroutine(string method) => Engine.Run(new(this, method, (IEnumerator)Call(method)));
-
 	public void StopCoroutine(string method) => Engine.routines.RemoveAll(r => r.owner == this && r.name == method);
-
 	public void Invoke(string method, float time) => InvokeRepeating(method, time, 0);
-
 	public void InvokeRepeating(string method, float time, float repeatRate) => StartCoroutine(Repeat(method, time, repeatRate));
 
 	IEnumerator Repeat(string method, float time, float repeatRate) {
@@ -147,7 +132,7 @@ public class MonoBehaviour : Component {
 	}
 }
 
-// The Unity player's loop, run by the host one frame (1/60 s of real time) at a time.
+// The player loop, run by the host one frame (1/60 s) at a time.
 public static class Engine {
 	public static System.Action[] levels;
 	public static bool quit;
@@ -155,7 +140,6 @@ public static class Engine {
 	internal static readonly List<Transform> roots = new();
 	internal static readonly List<Routine> routines = new();
 	internal static readonly List<(GameObject obj, float at)> destroys = new();
-
 	internal const BindingFlags members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
 	internal record Routine(MonoBehaviour owner, string name, IEnumerator it) {
@@ -170,7 +154,6 @@ public static class Engine {
 
 	public static void LoadLevel(int index) {
 		roots.Clear();
-		destroys.Clear();
 		levels[index]();
 		foreach (var g in Live()) g.Send("OnEnable");
 	}
@@ -185,10 +168,9 @@ public static class Engine {
 			b.Call("Start");
 		}
 		foreach (var b in scripts.Where(b => b.started && b.gameObject.Live)) b.Call("Update");
-		foreach (var r in routines.ToList()) {
-			if (!r.owner.gameObject.Live) routines.Remove(r);
-			else if (routines.Contains(r) && Time.frameCount > r.frame && Time.time >= r.wake) Step(r);
-		}
+		routines.RemoveAll(r => !r.owner.gameObject.Live);
+		foreach (var r in routines.ToList())
+			if (routines.Contains(r) && Time.frameCount > r.frame && Time.time >= r.wake) Step(r);
 		if (Time.timeScale > 0) Physics.Step();
 		foreach (var d in destroys.Where(d => d.at <= Time.time).ToList()) {
 			destroys.Remove(d);
@@ -202,7 +184,7 @@ public static class Engine {
 	}
 
 	internal static IEnumerable<GameObject> Tree(GameObject g) =>
-		g.activeSelf ? g.transform.children.SelectMany(c => Tree(c.gameObject)).Prepend(g) : Enumerable.Empty<GameObject>();
+		g.activeSelf ? g.transform.children.SelectMany(c => Tree(c.gameObject)).Prepend(g) : new GameObject[0];
 
 	internal static List<GameObject> Live() => roots.SelectMany(t => Tree(t.gameObject)).ToList();
 
@@ -225,7 +207,7 @@ public static class Engine {
 	}
 }
 
-// Physics: boxes that send the trigger and collision messages once, when they begin to overlap. Nothing pushes back.
+// Boxes that send trigger and collision messages when they begin to overlap. Nothing pushes back.
 public enum RigidbodyConstraints { None }
 
 public class Rigidbody : Component {
@@ -236,16 +218,16 @@ public class Rigidbody : Component {
 
 	public void MovePosition(Vector3 position) => target = position;
 
-	internal void Step(float dt) {
-		if (useGravity) velocity += Vector3.up * (-9.81f * dt);
-		transform.position = (target ?? transform.position) + velocity * dt;
+	internal void Step() {
+		if (useGravity) velocity += Vector3.up * (-9.81f * Time.deltaTime);
+		transform.position = (target ?? transform.position) + velocity * Time.deltaTime;
 		target = null;
 	}
 }
 
 public class Collider : Component {
 	public bool isTrigger;
-	public Vector3 size = new(1, 1, 1);
+	public Vector3 size;
 
 	internal bool Overlaps(Collider other) {
 		Vector3 d = transform.position - other.transform.position, s = (size + other.size) / 2;
@@ -269,7 +251,7 @@ public static class Physics {
 
 	internal static void Step() {
 		var live = Engine.Live();
-		foreach (var rb in live.SelectMany(g => g.components.OfType<Rigidbody>())) rb.Step(Time.deltaTime);
+		foreach (var rb in live.SelectMany(g => g.components.OfType<Rigidbody>())) rb.Step();
 		var colliders = live.SelectMany(g => g.components.OfType<Collider>()).ToList();
 		var now = new HashSet<(Collider, Collider)>();
 		for (int i = 0; i < colliders.Count; i++)
@@ -278,13 +260,9 @@ public static class Physics {
 				if (a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null || ignored.Contains((a, b)) || !a.Overlaps(b)) continue;
 				now.Add((a, b));
 				if (contacts.Contains((a, b))) continue;
-				if (a.isTrigger || b.isTrigger) {
-					a.gameObject.Send("OnTriggerEnter", b);
-					b.gameObject.Send("OnTriggerEnter", a);
-				} else {
-					a.gameObject.Send("OnCollisionEnter", new Collision(b));
-					b.gameObject.Send("OnCollisionEnter", new Collision(a));
-				}
+				bool trigger = a.isTrigger || b.isTrigger;
+				a.gameObject.Send(trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? b : new Collision(b));
+				b.gameObject.Send(trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? a : new Collision(a));
 			}
 		contacts = now;
 	}
