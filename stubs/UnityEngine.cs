@@ -64,9 +64,7 @@ public class GameObject : Object {
 		map[this] = g;
 		g.transform.localPosition = transform.localPosition;
 		g.transform.rotation = transform.rotation;
-		foreach (var c in components) {
-			g.components.Add((Component)(map[c] = c.MemberwiseCopy()));
-		}
+		foreach (var c in components) g.components.Add((Component)(map[c] = c.MemberwiseCopy()));
 		foreach (var t in transform.children) t.gameObject.Copy(map).transform.parent = g.transform;
 		return g;
 	}
@@ -85,7 +83,7 @@ public class Transform : Component {
 	internal readonly List<Transform> children = new();
 	Transform owner;
 	public Vector3 localPosition;
-	public Quaternion rotation = Quaternion.identity;
+	public Quaternion rotation;
 
 	public Transform parent {
 		get => owner;
