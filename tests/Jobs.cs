@@ -55,6 +55,7 @@ public class Jobs {
 	[Fact]
 	public void RewardedAdPaysOnlyWhenWatchedToTheEnd() {
 		Load(0, 10);
+		Advertisement.result = ShowResult.Finished;
 		Press("ad");
 		Advertisement.result = ShowResult.Skipped;
 		Time.timeScale = 0;
