@@ -23,9 +23,9 @@ public class Ads : MonoBehaviour {
 		{
 		case ShowResult.Finished:
 			Debug.Log ("The ad was successfully shown.");
-			int sumCoins = 100;
+			int rewardCoins = 100;
 			int currentCoins = PlayerPrefs.GetInt ("Coins");
-			PlayerPrefs.SetInt ("Coins", sumCoins + currentCoins);
+			PlayerPrefs.SetInt ("Coins", rewardCoins + currentCoins);
 			break;
 		case ShowResult.Skipped:
 			Debug.Log ("The ad was skipped before reaching the end.");
